@@ -91,6 +91,23 @@ namespace zkemkeeper
             return Online() ? Users.GetValueOrDefault(enrollNumber) : null;
         }
 
+        private bool Change(Action change)
+        {
+            if (!Online())
+                return false;
+            change();
+            return true;
+        }
+
+        private bool ChangeUser(string enrollNumber, Action<TerminalUser> change)
+        {
+            TerminalUser user = Find(enrollNumber);
+            if (user == null)
+                return false;
+            change(user);
+            return true;
+        }
+
         public bool ReadRTLog(int machineNumber)
         {
             return Online();
@@ -103,18 +120,12 @@ namespace zkemkeeper
 
         public bool EnableDevice(int machineNumber, bool enable)
         {
-            if (!Online())
-                return false;
-            Enabled = enable;
-            return true;
+            return Change(() => Enabled = enable);
         }
 
         public bool RestartDevice(int machineNumber)
         {
-            if (!Online())
-                return false;
-            IsConnected = false;
-            return true;
+            return Change(() => IsConnected = false);
         }
 
         public bool RefreshData(int machineNumber)
@@ -134,34 +145,22 @@ namespace zkemkeeper
 
         public bool ClearLCD()
         {
-            if (!Online())
-                return false;
-            Lcd.Clear();
-            return true;
+            return Change(() => Lcd.Clear());
         }
 
         public bool WriteLCD(int row, int column, string text)
         {
-            if (!Online())
-                return false;
-            Lcd[(row, column)] = text;
-            return true;
+            return Change(() => Lcd[(row, column)] = text);
         }
 
         public bool ACUnlock(int machineNumber, int delay)
         {
-            if (!Online())
-                return false;
-            DoorUnlockDelay = delay;
-            return true;
+            return Change(() => DoorUnlockDelay = delay);
         }
 
         public bool StartEnrollEx(string enrollNumber, int fingerIndex, int flag)
         {
-            if (!Online())
-                return false;
-            Enrolling = (enrollNumber, fingerIndex);
-            return true;
+            return Change(() => Enrolling = (enrollNumber, fingerIndex));
         }
 
         public bool StartIdentify()
@@ -171,18 +170,12 @@ namespace zkemkeeper
 
         public bool CancelOperation()
         {
-            if (!Online())
-                return false;
-            Enrolling = null;
-            return true;
+            return Change(() => Enrolling = null);
         }
 
         public bool SetDeviceTime2(int machineNumber, int year, int month, int day, int hour, int minute, int second)
         {
-            if (!Online())
-                return false;
-            Clock = new DateTime(year, month, day, hour, minute, second);
-            return true;
+            return Change(() => Clock = new DateTime(year, month, day, hour, minute, second));
         }
 
         public bool GetDeviceInfo(int machineNumber, int info, ref int value)
@@ -241,10 +234,7 @@ namespace zkemkeeper
 
         public bool ClearGLog(int machineNumber)
         {
-            if (!Online())
-                return false;
-            Log.Clear();
-            return true;
+            return Change(() => Log.Clear());
         }
 
         public bool ClearKeeperData(int machineNumber)
@@ -310,10 +300,7 @@ namespace zkemkeeper
 
         public bool ReadAllUserID(int machineNumber)
         {
-            if (!Online())
-                return false;
-            _userCursor = new Queue<KeyValuePair<string, TerminalUser>>(Users);
-            return true;
+            return Change(() => _userCursor = new Queue<KeyValuePair<string, TerminalUser>>(Users));
         }
 
         public bool ReadAllTemplate(int machineNumber)
@@ -338,45 +325,27 @@ namespace zkemkeeper
 
         public bool EnableUser(int machineNumber, int enrollNumber, int enrollMachineNumber, int backupNumber, bool enable)
         {
-            TerminalUser user = Find(enrollNumber.ToString());
-            if (user == null)
-                return false;
-            user.Enabled = enable;
-            return true;
+            return ChangeUser(enrollNumber.ToString(), user => user.Enabled = enable);
         }
 
         public bool SetUserGroup(int machineNumber, int enrollNumber, int group)
         {
-            TerminalUser user = Find(enrollNumber.ToString());
-            if (user == null)
-                return false;
-            user.Group = group;
-            return true;
+            return ChangeUser(enrollNumber.ToString(), user => user.Group = group);
         }
 
         public bool SetUserTZStr(int machineNumber, int enrollNumber, string timeZones)
         {
-            TerminalUser user = Find(enrollNumber.ToString());
-            if (user == null)
-                return false;
-            user.TimeZones = timeZones;
-            return true;
+            return ChangeUser(enrollNumber.ToString(), user => user.TimeZones = timeZones);
         }
 
         public bool SetTZInfo(int machineNumber, int timeZoneIndex, string timeZone)
         {
-            if (!Online())
-                return false;
-            TimeZones[timeZoneIndex] = timeZone;
-            return true;
+            return Change(() => TimeZones[timeZoneIndex] = timeZone);
         }
 
         public bool SSR_SetGroupTZ(int machineNumber, int group, int tz1, int tz2, int tz3, int verifyStyle, int validHoliday)
         {
-            if (!Online())
-                return false;
-            GroupTimeZones[group] = new[] { tz1, tz2, tz3 };
-            return true;
+            return Change(() => GroupTimeZones[group] = new[] { tz1, tz2, tz3 });
         }
 
         /// <summary>Backup number 0-9 deletes that finger, 10 the password, 11 all fingers, 12 the user.</summary>
@@ -402,11 +371,7 @@ namespace zkemkeeper
 
         public bool SetUserTmpExStr(int machineNumber, string enrollNumber, int fingerIndex, int flag, string template)
         {
-            TerminalUser user = Find(enrollNumber);
-            if (user == null)
-                return false;
-            user.Fingers[fingerIndex] = (flag, template);
-            return true;
+            return ChangeUser(enrollNumber, user => user.Fingers[fingerIndex] = (flag, template));
         }
 
         public bool GetUserTmpExStr(int machineNumber, string enrollNumber, int fingerIndex, out int flag,
@@ -438,11 +403,7 @@ namespace zkemkeeper
 
         public bool SetUserFaceStr(int machineNumber, string enrollNumber, int faceIndex, string template, int length)
         {
-            TerminalUser user = Find(enrollNumber);
-            if (user == null)
-                return false;
-            user.Faces[faceIndex] = (template, length);
-            return true;
+            return ChangeUser(enrollNumber, user => user.Faces[faceIndex] = (template, length));
         }
 
         public bool GetUserFaceStr(int machineNumber, string enrollNumber, int faceIndex, ref string template, ref int length)
@@ -478,10 +439,7 @@ namespace zkemkeeper
 
         public bool SSR_SetWorkCode(int workCodeId, string name)
         {
-            if (!Online())
-                return false;
-            WorkCodes[workCodeId] = name;
-            return true;
+            return Change(() => WorkCodes[workCodeId] = name);
         }
 
         public bool SSR_GetWorkCode(int workCodeId, out string name)
@@ -497,10 +455,7 @@ namespace zkemkeeper
 
         public bool SSR_ClearWorkCode()
         {
-            if (!Online())
-                return false;
-            WorkCodes.Clear();
-            return true;
+            return Change(() => WorkCodes.Clear());
         }
     }
 }
