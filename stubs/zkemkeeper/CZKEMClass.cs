@@ -79,7 +79,7 @@ namespace zkemkeeper
             return true;
         }
 
-        // Every call below needs the connection: without it, false and error -1; with it, error 0.
+        // A call to the terminal needs the connection: without it, false and error -1; with it, error 0.
         private bool Online()
         {
             _lastError = IsConnected ? 0 : -1;
@@ -246,7 +246,8 @@ namespace zkemkeeper
             return true;
         }
 
-        // The card register: SSR_SetUserInfo stores it with the user, a user read puts the user's card in it.
+        // The card register is the SDK object's own, with or without a connection: SSR_SetUserInfo stores it with
+        // the user, and a user read puts the user's card in it.
         public bool SetStrCardNumber(string cardNumber)
         {
             CardRegister = cardNumber ?? string.Empty;
