@@ -229,8 +229,8 @@ namespace ZKiFaceConnector.Tests
 
             Assert.True(connector.SetTZInfo(2, week));
             var timeZones = connector._axCZKEM1.TimeZones;
-            Assert.Equal("00000000" + "08001230" + "000000000000000000000000" + "09151745" + "00000000", timeZones[4]);
-            Assert.Equal("00000000" + "14001800" + "00000000".PadRight(40, '0'), timeZones[5]);
+            Assert.Equal("00000000" + "08001230" + new string('0', 24) + "09151745" + "00000000", timeZones[4]);
+            Assert.Equal("00000000" + "14001800" + new string('0', 40), timeZones[5]);
             Assert.Equal(new string('0', 56), timeZones[6]);
             Assert.Equal(3, timeZones.Count);
 
