@@ -28,7 +28,8 @@ namespace AccessUtils
                 }
                 else
                 {
-                    tz.Append(block.Periods[n - 1].Start.ToString("HHmm")).Append(block.Periods[n - 1].End.ToString("HHmm"));
+                    (DateTime start, DateTime end) = block.Periods[n - 1];
+                    tz.Append(start.ToString("HHmm")).Append(end.ToString("HHmm"));
                 }
             }
             return tz.ToString();
