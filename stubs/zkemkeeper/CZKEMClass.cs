@@ -4,6 +4,7 @@
 // a caller can see what the terminal holds, and Punch stands for a person punching at the terminal.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 
@@ -237,6 +238,13 @@ namespace zkemkeeper
             return Change(() => Log.Clear());
         }
 
+        public bool DeleteAttlogBetweenTheDate(int machineNumber, string startTime, string endTime)
+        {
+            DateTime start = DateTime.Parse(startTime, CultureInfo.InvariantCulture);
+            DateTime end = DateTime.Parse(endTime, CultureInfo.InvariantCulture);
+            return Change(() => Log.RemoveAll(record => record.Time >= start && record.Time <= end));
+        }
+
         public bool ClearKeeperData(int machineNumber)
         {
             if (!Online())
@@ -256,7 +264,7 @@ namespace zkemkeeper
 
         public void set_CardNumber(int index, int cardNumber)
         {
-            CardRegister = cardNumber.ToString();
+            CardRegister = unchecked((uint)cardNumber).ToString();
         }
 
         public string get_STR_CardNumber(int index)

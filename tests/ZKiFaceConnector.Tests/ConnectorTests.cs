@@ -141,10 +141,14 @@ namespace ZKiFaceConnector.Tests
             Connector connector = Connected();
             var terminal = connector._axCZKEM1;
             AddTwoUsers(connector);
-            terminal.Punch("1", 1, 0, DateTime.Now, 0);
+            var monday = new DateTime(2026, 1, 12, 8, 0, 0);
+            terminal.Punch("1", 1, 0, monday, 0);
+            terminal.Punch("1", 1, 0, monday.AddDays(1), 0);
 
             Assert.True(connector.ClearAdministrators());
             Assert.All(terminal.Users.Values, user => Assert.Equal(0, user.Privilege));
+            Assert.True(connector.ClearLog(true, monday.Date, monday.Date.AddDays(1).AddSeconds(-1)));
+            Assert.Equal(new[] { monday.AddDays(1) }, terminal.Log.Select(r => r.Time));
             Assert.True(connector.ClearLog(false, DateTime.Now, DateTime.Now));
             Assert.Empty(terminal.Log);
             Assert.Equal(2, terminal.Users.Count);
@@ -168,6 +172,8 @@ namespace ZKiFaceConnector.Tests
             Assert.False(connector._axCZKEM1.Users["2"].Enabled);
             connector.SetCardNumber(0, 5555);
             Assert.Equal("5555", connector._axCZKEM1.CardRegister);
+            connector.SetCardNumber(0, 3000000000);
+            Assert.Equal("3000000000", connector._axCZKEM1.CardRegister);
         }
 
         [Fact]
@@ -180,15 +186,16 @@ namespace ZKiFaceConnector.Tests
             Assert.True(connector.SetEnrollData(1, 1, 0, "BBBBBB", 0, new byte[0]));
             Assert.True(connector.SetEnrollData(2, 6, 0, "CC", 0, new byte[0], 10));
             Assert.True(connector.SetFace(1, 1, 0, "FACE", 4));
+            Assert.True(connector.SetEnrollData(1, 9, 0, "DDD", 0));
 
             DataRow ana = Rows(connector.GetUserInfo(1)).Single();
-            Assert.Equal(new object[] { 0, "AAAA", 4, 1, "BBBBBB", 6 },
+            Assert.Equal(new object[] { 0, "AAAA", 4, 1, "BBBBBB", 6, 9, "DDD", 3 },
                 Rows((DataTable)ana["Fingers"]).SelectMany(r => r.ItemArray.Take(3)));
             Assert.Equal(new object[] { 50, "FACE", 4 }, Rows((DataTable)ana["Faces"]).Single().ItemArray.Take(3));
             Assert.Equal(new object[] { 1, "CC", 2 }, Rows(connector.GetEnrollDataStr(2, 1, 6)).Single().ItemArray);
 
             DataRow[] all = Rows(connector.GetAllUserInfo());
-            Assert.Equal(new[] { 2, 1 }, all.Select(r => ((DataTable)r["Fingers"]).Rows.Count));
+            Assert.Equal(new[] { 3, 1 }, all.Select(r => ((DataTable)r["Fingers"]).Rows.Count));
             Assert.Single(Rows((DataTable)all[0]["Faces"]));
             DataRow[] withoutTemplates = Rows(connector.GetAllUserInfo(false, false, false));
             Assert.All(withoutTemplates, r => Assert.Empty(Rows((DataTable)r["Fingers"])));
@@ -207,6 +214,8 @@ namespace ZKiFaceConnector.Tests
             Assert.Equal(new object[] { "1", 1, 0, 3, first, "-1", -1 }, log[0].ItemArray);
             Assert.Equal(new object[] { "2", 15, 1, 0, first.AddHours(9) }, log[1].ItemArray.Take(5));
             Assert.True(connector._axCZKEM1.Enabled);
+            Assert.Equal(new object[] { first },
+                Rows(connector.GetGeneralLogData(true, first, first.AddHours(1))).Select(r => r["RecordTime"]));
 
             Assert.Equal(2, Rows(connector.GetNewRecords()).Length);
             Assert.Equal(new[] { NotSupported }, _errors);
@@ -236,10 +245,13 @@ namespace ZKiFaceConnector.Tests
 
             Assert.True(connector.SetUserTZ(1, new ArrayList { 1, 3 }));
             Assert.Equal("1:2:3:7:8:9", connector._axCZKEM1.Users["1"].TimeZones);
+            Assert.False(connector.SetUserTZ(9, new ArrayList { 1 }));
             Assert.True(connector.SetGroupTZ(4, new ArrayList { 2 }));
             Assert.Equal(new[] { 4, 5, 6 }, connector._axCZKEM1.GroupTimeZones[4]);
             Assert.True(connector.SetUserGroup(2, "4", 4));
             Assert.Equal(4, connector._axCZKEM1.Users["2"].Group);
+            Assert.True(connector.Disconnect());
+            Assert.False(connector.SetTZInfo(2, week));
         }
 
         [Fact]
@@ -289,6 +301,8 @@ namespace ZKiFaceConnector.Tests
             Assert.Equal(80, ((FingerEventArgs)raised[3]).Score);
             Assert.Equal(123456u, ((RFIDCardVerifyEventArgs)raised[4]).CardNumber);
             Assert.Equal("disconnected 1", raised[5]);
+            connector.CtrlBioComm_OnHIDNum(this, new _IZKEMEvents_OnHIDNumEvent(unchecked((int)3000000000)));
+            Assert.Equal(3000000000u, ((RFIDCardVerifyEventArgs)raised[6]).CardNumber);
         }
 
         [Fact]
@@ -405,6 +419,10 @@ namespace ZKiFaceConnector.Tests
                 "Erro ao ler o estado do dispositivo.", "Erro ao ler a versão do firmware.", "Erro ao abrir a porta." },
                 _errors);
             Assert.Equal("Erro ao ler o código de trabalho.", connector.GetStringFromLastError());
+
+            Assert.Null(connector.GetGeneralLogData(false, DateTime.Now, DateTime.Now));
+            Assert.Null(connector.GetAllUserInfo());
+            Assert.Equal(new[] { "Erro ao ler os registos de movimentos.", "Erro ao ler os utilizadores." }, _errors.Skip(6));
         }
     }
 }

@@ -122,7 +122,7 @@ namespace ZKiFaceConnector
         private void axCZKEM1_OnHIDNum(int iCardNumber)
         {
             LogMessage("axCZKEM1_OnHIDNum, iCardNumber: " + iCardNumber);
-            RFIDCardVerify(this, new DeviceConnections.RFIDCardVerifyEventArgs(_idDevice, _name, _ip, Convert.ToUInt32(iCardNumber)));
+            RFIDCardVerify(this, new DeviceConnections.RFIDCardVerifyEventArgs(_idDevice, _name, _ip, unchecked((uint)iCardNumber)));
         }
 
         private void axCZKEM1_OnAlarm(int iAlarmType, int iEnrollNumber, int iVerified)
@@ -228,7 +228,7 @@ namespace ZKiFaceConnector
 
         public void CtrlBioComm_OnHIDNum(object sender, _IZKEMEvents_OnHIDNumEvent e)
         {
-            RFIDCardVerify(this, new DeviceConnections.RFIDCardVerifyEventArgs(_idDevice, _name, _ip, Convert.ToUInt32(e.cardNumber)));
+            RFIDCardVerify(this, new DeviceConnections.RFIDCardVerifyEventArgs(_idDevice, _name, _ip, unchecked((uint)e.cardNumber)));
         }
 
         public void CtrlBioComm_OnKeyPress(object sender, _IZKEMEvents_OnKeyPressEvent e)
@@ -415,6 +415,10 @@ namespace ZKiFaceConnector
         {
             try
             {
+                if (byPeriod)
+                    return _axCZKEM1.DeleteAttlogBetweenTheDate(_machineNumber,
+                        startDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
+                        endDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                 return _axCZKEM1.ClearGLog(_machineNumber); ;
             }
             catch
@@ -554,7 +558,7 @@ namespace ZKiFaceConnector
                     DataTable fingerTable = AccessUtils.AccessUtils.GenerateFingerTable();
                     string fingerBuffer = string.Empty;
                     int tmpLength = -1;
-                    for (int i = 0; i < 9; i++)
+                    for (int i = 0; i < 10; i++)
                     {
                         if (_axCZKEM1.GetUserTmpStr(_machineNumber,
                             dwEnrollNumber, i, ref fingerBuffer, ref tmpLength))
@@ -777,6 +781,8 @@ namespace ZKiFaceConnector
                         {
                             recordTime = recordTime.AddHours(AddHoursInDaylightSavings);
                         }
+                        if (byPeriod && (recordTime < startDate || recordTime > endDate))
+                            continue;
                         tableLog.Rows.Add(dwEnrollNumber1, dwVerifyMode, dwInOutMode, dwWorkCode, recordTime, "-1", -1);
                     }
                 }
@@ -799,7 +805,7 @@ namespace ZKiFaceConnector
             }
             catch (Exception ex)
             {
-                _axCZKEM1.EnableDevice(_machineNumber, true);
+                _axCZKEM1?.EnableDevice(_machineNumber, true);
                 LogMessage("BuildAllUserInfoTable iFace: exception: " + ex.Message, ex);
                 _lastError = LastError.GET_GENERAL_LOG;
                 _lastErrorString = GetStringFromLastError();
@@ -861,7 +867,7 @@ namespace ZKiFaceConnector
         {
             try
             {
-                _axCZKEM1.set_CardNumber(index, Convert.ToInt32(cardNumber));
+                _axCZKEM1.set_CardNumber(index, unchecked((int)cardNumber));
             }
             catch
             {
@@ -958,7 +964,8 @@ namespace ZKiFaceConnector
             }
             try
             {
-                _axCZKEM1.SetUserTZStr(_machineNumber, enrollNumber, GetZKListFormatedString(_timeZoneIds));
+                if (!_axCZKEM1.SetUserTZStr(_machineNumber, enrollNumber, GetZKListFormatedString(_timeZoneIds)))
+                    return false;
             }
             catch
             {
@@ -1056,7 +1063,8 @@ namespace ZKiFaceConnector
             {
                 for (int i = 0; i < tzArray.Length; i++)
                 {
-                    _axCZKEM1.SetTZInfo(_machineNumber, timeZoneBaseId + i, tzArray[i]);
+                    if (!_axCZKEM1.SetTZInfo(_machineNumber, timeZoneBaseId + i, tzArray[i]))
+                        return false;
                 }
             }
             catch
@@ -1190,7 +1198,7 @@ namespace ZKiFaceConnector
 
                             string tmpData = string.Empty; // Contains the returned fingerprint template
                             int tmpLength = -1; // The length of the returned fingerprint
-                            for (int i = 0; i < 9; i++)
+                            for (int i = 0; i < 10; i++)
                             {
                                 int flag = 0; // The flag returned identifies whether the fingerprint is enabled or not
 
@@ -1237,7 +1245,7 @@ namespace ZKiFaceConnector
             }
             catch (Exception ex)
             {
-                _axCZKEM1.EnableDevice(_machineNumber, true);
+                _axCZKEM1?.EnableDevice(_machineNumber, true);
                 LogMessage("BuildAllUserInfoTable iFace: exception: " + ex.Message, ex);
                 _lastError = LastError.GET_ALL_USER_INFO;
                 _lastErrorString = GetStringFromLastError();
