@@ -370,7 +370,7 @@ namespace ZKiFaceConnector
         {
             try
             {
-                return _axCZKEM1.EnableDevice(_machineNumber, enable); ;
+                return _axCZKEM1.EnableDevice(_machineNumber, enable);
             }
             catch
             {
@@ -385,7 +385,7 @@ namespace ZKiFaceConnector
         {
             try
             {
-                return _axCZKEM1.RestartDevice(_machineNumber); ;
+                return _axCZKEM1.RestartDevice(_machineNumber);
             }
             catch
             {
@@ -400,7 +400,7 @@ namespace ZKiFaceConnector
         {
             try
             {
-                return _axCZKEM1.ClearAdministrators(_machineNumber); ;
+                return _axCZKEM1.ClearAdministrators(_machineNumber);
             }
             catch
             {
@@ -419,7 +419,7 @@ namespace ZKiFaceConnector
                     return _axCZKEM1.DeleteAttlogBetweenTheDate(_machineNumber,
                         startDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
                         endDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
-                return _axCZKEM1.ClearGLog(_machineNumber); ;
+                return _axCZKEM1.ClearGLog(_machineNumber);
             }
             catch
             {
@@ -434,7 +434,7 @@ namespace ZKiFaceConnector
         {
             try
             {
-                return _axCZKEM1.ClearKeeperData(_machineNumber); ;
+                return _axCZKEM1.ClearKeeperData(_machineNumber);
             }
             catch
             {
@@ -457,7 +457,7 @@ namespace ZKiFaceConnector
                     dtNow = dtNow.AddHours(ValueAddInSummerTime);
                 }
                 return _axCZKEM1.SetDeviceTime2(_machineNumber, dtNow.Year,
-                    dtNow.Month, dtNow.Day, dtNow.Hour, dtNow.Minute, dtNow.Second); ;
+                    dtNow.Month, dtNow.Day, dtNow.Hour, dtNow.Minute, dtNow.Second);
             }
             catch
             {
@@ -472,7 +472,7 @@ namespace ZKiFaceConnector
         {
             try
             {
-                return _axCZKEM1.CancelOperation(); ;
+                return _axCZKEM1.CancelOperation();
             }
             catch
             {
@@ -487,7 +487,7 @@ namespace ZKiFaceConnector
         {
             try
             {
-                return _axCZKEM1.StartIdentify(); ;
+                return _axCZKEM1.StartIdentify();
             }
             catch
             {
@@ -553,7 +553,7 @@ namespace ZKiFaceConnector
                 int idwPrivilege = -1;
                 bool bIsEnabled = false;
                 var str_cardnumber = string.Empty;
-                if ((_axCZKEM1.GetUserInfo(_machineNumber, dwEnrollNumber, ref strUserName, ref strPassword, ref idwPrivilege, ref bIsEnabled)))
+                if (_axCZKEM1.GetUserInfo(_machineNumber, dwEnrollNumber, ref strUserName, ref strPassword, ref idwPrivilege, ref bIsEnabled))
                 {
                     DataTable fingerTable = AccessUtils.AccessUtils.GenerateFingerTable();
                     string fingerBuffer = string.Empty;
@@ -774,7 +774,7 @@ namespace ZKiFaceConnector
                         DateTime recordTime = DateTime.MinValue;
                         try
                         {
-                            recordTime = new DateTime((int)dwYear, (int)dwMonth, (int)dwDay, (int)dwHour, (int)dwMinute, (int)dwSecond);
+                            recordTime = new DateTime(dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond);
                         }
                         catch (Exception ex) { }
                         if (AddHoursInDaylightSavings != 0 && TimeZoneInfo.Local.IsDaylightSavingTime(recordTime))
