@@ -1,7 +1,6 @@
 using AccessUtils;
 using System;
 using System.Data;
-using System.Text;
 using System.Threading;
 using zkemkeeper;
 using _IZKEMEvents_OnAlarmEvent = Axzkemkeeper._IZKEMEvents_OnAlarmEvent;
@@ -547,7 +546,6 @@ namespace ZKiFaceConnector
             try
             {
                 DataTable userTable = AccessUtils.AccessUtils.GenerateUserInformationTable();
-                int dwMachineNumber = -1;
                 string strUserName = string.Empty;
                 string strPassword = string.Empty;
                 int idwPrivilege = -1;
@@ -767,7 +765,6 @@ namespace ZKiFaceConnector
                     int dwMinute = -1;
                     int dwWorkCode = -1;
                     int dwSecond = -1;
-                    int dwReserved = -1;
                     while (_axCZKEM1.SSR_GetGeneralLogData(_machineNumber, out dwEnrollNumber1, out dwVerifyMode,
                             out dwInOutMode, out dwYear, out dwMonth, out dwDay, out dwHour, out dwMinute, out dwSecond, ref dwWorkCode))
                     {
@@ -1024,7 +1021,6 @@ namespace ZKiFaceConnector
                 int tz1 = 1;
                 int tz2 = 2;
                 int tz3 = 3;
-                StringBuilder verificationTimesString = new StringBuilder();
                 for (int i = 0; i < _timeZoneIds.Count; i++)
                 {
                     switch (i)
@@ -1129,7 +1125,6 @@ namespace ZKiFaceConnector
         private bool ConnectEthernetWithoutRelease()
         {
             bool res = false;
-            int idwErrorCode = -1000000;
 
             try
             {
