@@ -755,7 +755,7 @@ namespace ZKiFaceConnector
                 if (res)
                 {
                     LogMessage("GetGeneralLogData iFace: ReadGeneralLogData success ");
-                    string dwEnrollNumber1 = "";
+                    string dwEnrollNumber = "";
                     int dwVerifyMode = -1;
                     int dwInOutMode = -1;
                     int dwYear = -1;
@@ -765,7 +765,7 @@ namespace ZKiFaceConnector
                     int dwMinute = -1;
                     int dwWorkCode = -1;
                     int dwSecond = -1;
-                    while (_axCZKEM1.SSR_GetGeneralLogData(_machineNumber, out dwEnrollNumber1, out dwVerifyMode,
+                    while (_axCZKEM1.SSR_GetGeneralLogData(_machineNumber, out dwEnrollNumber, out dwVerifyMode,
                             out dwInOutMode, out dwYear, out dwMonth, out dwDay, out dwHour, out dwMinute, out dwSecond, ref dwWorkCode))
                     {
                         DateTime recordTime = DateTime.MinValue;
@@ -780,7 +780,7 @@ namespace ZKiFaceConnector
                         }
                         if (byPeriod && (recordTime < startDate || recordTime > endDate))
                             continue;
-                        tableLog.Rows.Add(dwEnrollNumber1, dwVerifyMode, dwInOutMode, dwWorkCode, recordTime, "-1", -1);
+                        tableLog.Rows.Add(dwEnrollNumber, dwVerifyMode, dwInOutMode, dwWorkCode, recordTime, "-1", -1);
                     }
                 }
                 else
@@ -951,17 +951,17 @@ namespace ZKiFaceConnector
 
         public override bool SetUserTZ(int enrollNumber, System.Collections.ArrayList timeZoneIds)
         {
-            System.Collections.ArrayList _timeZoneIds = new System.Collections.ArrayList();
+            System.Collections.ArrayList terminalTimeZoneIds = new System.Collections.ArrayList();
             for (int i = 0; i < timeZoneIds.Count; i++)
             {
                 for (int j = 0; j < 3; j++)
                 {
-                    _timeZoneIds.Add((Convert.ToInt32(timeZoneIds[i]) * 3) - 2 + j);
+                    terminalTimeZoneIds.Add((Convert.ToInt32(timeZoneIds[i]) * 3) - 2 + j);
                 }
             }
             try
             {
-                if (!_axCZKEM1.SetUserTZStr(_machineNumber, enrollNumber, GetZKListFormatedString(_timeZoneIds)))
+                if (!_axCZKEM1.SetUserTZStr(_machineNumber, enrollNumber, GetZKListFormatedString(terminalTimeZoneIds)))
                     return false;
             }
             catch
@@ -1006,12 +1006,12 @@ namespace ZKiFaceConnector
 
         public override bool SetGroupTZ(int groupId, System.Collections.ArrayList timeZoneIds)
         {
-            System.Collections.ArrayList _timeZoneIds = new System.Collections.ArrayList();
+            System.Collections.ArrayList terminalTimeZoneIds = new System.Collections.ArrayList();
             for (int i = 0; i < timeZoneIds.Count; i++)
             {
                 for (int j = 0; j < 3; j++)
                 {
-                    _timeZoneIds.Add((Convert.ToInt32(timeZoneIds[i]) * 3) - 2 + j);
+                    terminalTimeZoneIds.Add((Convert.ToInt32(timeZoneIds[i]) * 3) - 2 + j);
                 }
             }
             try
@@ -1021,18 +1021,18 @@ namespace ZKiFaceConnector
                 int tz1 = 1;
                 int tz2 = 2;
                 int tz3 = 3;
-                for (int i = 0; i < _timeZoneIds.Count; i++)
+                for (int i = 0; i < terminalTimeZoneIds.Count; i++)
                 {
                     switch (i)
                     {
                         case 0:
-                            tz1 = Convert.ToInt32(_timeZoneIds[i]);
+                            tz1 = Convert.ToInt32(terminalTimeZoneIds[i]);
                             break;
                         case 1:
-                            tz2 = Convert.ToInt32(_timeZoneIds[i]);
+                            tz2 = Convert.ToInt32(terminalTimeZoneIds[i]);
                             break;
                         case 2:
-                            tz3 = Convert.ToInt32(_timeZoneIds[i]);
+                            tz3 = Convert.ToInt32(terminalTimeZoneIds[i]);
                             break;
                     }
                 }
